@@ -4,6 +4,18 @@ using System.Windows.Forms;
 
 class KeyAction
 {
+    // Program.mDownKeyの添字(Program.OnKeyDownの順)
+    public enum Key
+    {
+        Ace = 0,    // Return
+        Up = 1,
+        Left = 2,
+        Down = 3,
+        Right = 4,
+        Spe = 5,    // Space
+        Ctel = 6    // Shift
+    }
+
     public static int EnemyArrayNumber = 0;
 
     private Random r = new Random();
