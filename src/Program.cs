@@ -150,6 +150,9 @@ class ProgramTimer{
 	public static int DeathLimit=0;
 	public static void Timer_Tick(){
 		if(DeathLimit==10){
+			BattleEvent.BattleEND();
+			ResultEvent.ResultEND();
+			BattleEvent_Management.END=0;
 			Program.TitleScene=true;
 			Program.MapScene=false;
 			Program.BattleScene=false;
