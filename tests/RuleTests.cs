@@ -36,16 +36,16 @@ public class MapRuleTests
 	}
 
 	[Fact]
-	public void EnemiesAreMetOnlyOffTheFirstFloorAndNotWalkingRight()
+	public void EnemiesAreMetOnlyOffTheFirstFloorAndOnlyWalking()
 	{
 		Play.NewGame();
 		Map.r = new Play.Dice(0);
 		Play.Hold(Key.Down);
 		Assert.False(Map.MeetEnemy);
 		Map.MapIdx = 1;
-		Play.Hold(Key.Right);
+		Play.Hold(Key.Ace);
 		Assert.False(Map.MeetEnemy);
-		Play.Hold(Key.Left);
+		Play.Hold(Key.Right);
 		Assert.True(Map.MeetEnemy);
 	}
 }

@@ -367,7 +367,7 @@ internal class Map
 			// End
 
 			// エンカウント
-				if (Program.mDownKey[(int)KeyAction.Key.Ace] != 0 || Program.mDownKey[(int)KeyAction.Key.Up] != 0 || Program.mDownKey[(int)KeyAction.Key.Left] != 0 || Program.mDownKey[(int)KeyAction.Key.Down] != 0)
+				if (Program.mDownKey[(int)KeyAction.Key.Up] != 0 || Program.mDownKey[(int)KeyAction.Key.Left] != 0 || Program.mDownKey[(int)KeyAction.Key.Down] != 0 || Program.mDownKey[(int)KeyAction.Key.Right] != 0)
 				{
 					if (MapIdx != 0)
 					{
@@ -481,6 +481,14 @@ internal class MapEvent
 	{
 		if (Map.Scroll)
 		{
+			// タイル境界で0に戻したときは1タイル前に戻す
+			if (MapImage.Map_xF == 0 && MapImage.Map_yF == 0)
+			{
+				MapImage.Map_x -= Chara.Charas[idx].dx[idx2];
+				MapImage.Map_y -= Chara.Charas[idx].dy[idx2];
+				MapImage.Map_xF = Chara.Charas[idx].dx[idx2] * Map.TileSize * -1;
+				MapImage.Map_yF = Chara.Charas[idx].dy[idx2] * Map.TileSize * -1;
+			}
 			if (MapImage.Map_xF != 0 || MapImage.Map_yF != 0)
 			{
 				for (int charas_idx = 0; charas_idx < Chara.Charas.Length; charas_idx++)
