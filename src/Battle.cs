@@ -39,16 +39,16 @@ class Battle{
 		if(Program.BattleScene){
 			if(Result.Escape||Result.Win||Result.Lose||!PlayerTurn)return;
 			//ゲーム終了なら戦闘終了
-			if(Program.mDownKey[0]==1){
+			if(Program.mDownKey[(int)KeyAction.Key.Ace]==1){
 				Program.WindowOpenMP.PlayMP();
 				mAct_Enter();
 			}
-			if(Program.mDownKey[1]==1){
+			if(Program.mDownKey[(int)KeyAction.Key.Up]==1){
 				Program.WindowMoveMP.PlayMP();
 				mAct_Up();
 				BattleEvent_Management.MarkAnime_Count=0;
 			}
-			if(Program.mDownKey[3]==1){
+			if(Program.mDownKey[(int)KeyAction.Key.Down]==1){
 				Program.WindowMoveMP.PlayMP();
 				mAct_Down();
 				BattleEvent_Management.MarkAnime_Count=0;

@@ -221,8 +221,8 @@ internal class Map
 									}
 
 
-									if (n / 32 < 5 && MapImage.Map_x > 0 ||
-									   n / 32 > Program.WIDTH / 32 - 5 && MapImage.Map_x < MapResource.Map_WIDTH[Map.MapIdx] - Program.WIDTH / TileSize)
+									if (n / TileSize < 5 && MapImage.Map_x > 0 ||
+									   n / TileSize > Program.WIDTH / TileSize - 5 && MapImage.Map_x < MapResource.Map_WIDTH[Map.MapIdx] - Program.WIDTH / TileSize)
 									{
 										for (int charas_idx = 0; charas_idx < Chara.Charas.Length; charas_idx++)
 										{
@@ -244,8 +244,8 @@ internal class Map
 										MapEvent.charasPoint_Update(ref CharasPoint,idx2,j);
 										Scroll = true;
 									}
-									else if (n2 / 32 < 5 && MapImage.Map_y > 0 ||
-										n2 / 32 > Program.HEIGHT / 32 - 5 && MapImage.Map_y < MapResource.Map_HEIGHT[Map.MapIdx] - Program.HEIGHT / TileSize)
+									else if (n2 / TileSize < 5 && MapImage.Map_y > 0 ||
+										n2 / TileSize > Program.HEIGHT / TileSize - 5 && MapImage.Map_y < MapResource.Map_HEIGHT[Map.MapIdx] - Program.HEIGHT / TileSize)
 									{
 
 										for (int charas_idx = 0; charas_idx < Chara.Charas.Length; charas_idx++)

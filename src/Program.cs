@@ -80,26 +80,26 @@ class Program:Form
 	}
 	protected override void OnKeyDown(KeyEventArgs e){
 		//Title
-		if(e.KeyCode==Keys.Return)mDownKey[0]++;
+		if(e.KeyCode==Keys.Return)mDownKey[(int)KeyAction.Key.Ace]++;
 
 		//Map
-		if(e.KeyCode==Keys.Up)mDownKey[1]++;
-		if(e.KeyCode==Keys.Left)mDownKey[2]++;
-		if(e.KeyCode==Keys.Down)mDownKey[3]++;
-		if(e.KeyCode==Keys.Right)mDownKey[4]++;
+		if(e.KeyCode==Keys.Up)mDownKey[(int)KeyAction.Key.Up]++;
+		if(e.KeyCode==Keys.Left)mDownKey[(int)KeyAction.Key.Left]++;
+		if(e.KeyCode==Keys.Down)mDownKey[(int)KeyAction.Key.Down]++;
+		if(e.KeyCode==Keys.Right)mDownKey[(int)KeyAction.Key.Right]++;
 		
 		//MapMenu
-		if(e.KeyCode==Keys.ShiftKey)mDownKey[6]++;
-		if(e.KeyCode==Keys.Space)mDownKey[5]++;
+		if(e.KeyCode==Keys.ShiftKey)mDownKey[(int)KeyAction.Key.Ctel]++;
+		if(e.KeyCode==Keys.Space)mDownKey[(int)KeyAction.Key.Spe]++;
 	}
 	protected override void OnKeyUp(KeyEventArgs e){
-		if(e.KeyCode==Keys.Return)mDownKey[0]=0;
-		if(e.KeyCode==Keys.Up)mDownKey[1]=0;
-		if(e.KeyCode==Keys.Left)mDownKey[2]=0;
-		if(e.KeyCode==Keys.Down)mDownKey[3]=0;
-		if(e.KeyCode==Keys.Right)mDownKey[4]=0;
-		if(e.KeyCode==Keys.Space)mDownKey[5]=0;
-		if(e.KeyCode==Keys.ShiftKey)mDownKey[6]=0;
+		if(e.KeyCode==Keys.Return)mDownKey[(int)KeyAction.Key.Ace]=0;
+		if(e.KeyCode==Keys.Up)mDownKey[(int)KeyAction.Key.Up]=0;
+		if(e.KeyCode==Keys.Left)mDownKey[(int)KeyAction.Key.Left]=0;
+		if(e.KeyCode==Keys.Down)mDownKey[(int)KeyAction.Key.Down]=0;
+		if(e.KeyCode==Keys.Right)mDownKey[(int)KeyAction.Key.Right]=0;
+		if(e.KeyCode==Keys.Space)mDownKey[(int)KeyAction.Key.Spe]=0;
+		if(e.KeyCode==Keys.ShiftKey)mDownKey[(int)KeyAction.Key.Ctel]=0;
 	}
 	protected override void OnPaint(PaintEventArgs e){
 		Graphics g=Graphics.FromImage(mScreen);

@@ -30,7 +30,7 @@ class Result{
 		mResultDraw.Add(mResult_Exp);
 	}
 	public void TimerEvent(){
-		if(Program.mDownKey[0]==1 &&  !Program.BattleScene && Finish || Lose || Escape){
+		if(Program.mDownKey[(int)KeyAction.Key.Ace]==1 &&  !Program.BattleScene && Finish || Lose || Escape){
 			if(Escape == true){
 				Program.BattleEscapeVoiceMP.PlayMP();
 			}
@@ -52,7 +52,7 @@ class Result{
 					AfterResult=true;
 				}
 			}
-			if(Program.mDownKey[0]==1){
+			if(Program.mDownKey[(int)KeyAction.Key.Ace]==1){
 				if(BeforeResult){
 					Result_Curtain.CurtainX=Program.WIDTH;
 					Result_Curtain.CurtainY=100;

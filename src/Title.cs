@@ -16,7 +16,7 @@ class Title
             
     public void KeyDown()
     {
-        if (Program.mDownKey[0] == 1)
+        if (Program.mDownKey[(int)KeyAction.Key.Ace] == 1)
         {
             //決定音
             Program.EndTitleMP.PlayMP();
