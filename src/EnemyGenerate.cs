@@ -4,9 +4,9 @@ using System.Windows.Forms;
 
 class EnemyGenerate
 {
-    private string data1_1;
-    private int data2_1, data2_2, data2_3;
-    private int data3_1, data3_2, data3_3, data3_4;
+    private string name;
+    private int imgnum, off_x, off_y;
+    private int mhp, mmp, matk, exp;
 
     private Random r = new Random();
 
@@ -17,7 +17,7 @@ class EnemyGenerate
         for (int i = 0; i < idx; i++)
         {
             Generate(i);
-            ResultEvent.GetExp = ResultEvent.GetExp + data3_4;
+            ResultEvent.GetExp = ResultEvent.GetExp + exp;
         }
     }
 
@@ -31,38 +31,38 @@ class EnemyGenerate
         {
             for (int j = 0; j < n; j++)
             {
-                data1_1 = br.ReadString();
+                name = br.ReadString();
             }
         }
 
-        string read_EnemyList_to_FileName = data1_1 + ".txt";
+        string read_EnemyList_to_FileName = name + ".txt";
         using (BinaryReader br = new BinaryReader(new FileStream(read_EnemyList_to_FileName, FileMode.Open)))
         {
-            data2_1 = br.ReadInt32();
-            data2_2 = br.ReadInt32();
-            data2_3 = br.ReadInt32();
+            imgnum = br.ReadInt32();
+            off_x = br.ReadInt32();
+            off_y = br.ReadInt32();
         }
 
-        string read_StatusData_to_FileName = data1_1 + "_ステータス.txt";
+        string read_StatusData_to_FileName = name + "_ステータス.txt";
         using (BinaryReader br = new BinaryReader(new FileStream(read_StatusData_to_FileName, FileMode.Open)))
         {
             for (int j = 0; j < lv; j++)
             {
-                data3_1 = br.ReadInt32();
-                data3_2 = br.ReadInt32();
-                data3_3 = br.ReadInt32();
-                data3_4 = br.ReadInt32();
+                mhp = br.ReadInt32();
+                mmp = br.ReadInt32();
+                matk = br.ReadInt32();
+                exp = br.ReadInt32();
             }
         }
 
         if (Battle.mEnemy.Length == 1)
         {
-            Battle.mEnemy[0] = new Character(data1_1, data2_1, lv, data3_1, data3_2, data3_3, 615, 65, data2_2, data2_3, true);
+            Battle.mEnemy[0] = new Character(name, imgnum, lv, mhp, mmp, matk, 615, 65, off_x, off_y, true);
             Battle.mHPBar[1] = new HPBar(615, 50, Battle.mEnemy[0].mMHP, Battle.mEnemy[0].mHP, Battle.mEnemy[0].mMMP, Battle.mEnemy[0].mMP);
         }
         else
         {
-            Battle.mEnemy[i] = new Character(data1_1, data2_1, lv, data3_1, data3_2, data3_3, i * 150 + 465, 65, data2_2, data2_3, true);
+            Battle.mEnemy[i] = new Character(name, imgnum, lv, mhp, mmp, matk, i * 150 + 465, 65, off_x, off_y, true);
             Battle.mHPBar[i + 1] = new HPBar(i * 150 + 465, 50, Battle.mEnemy[i].mMHP, Battle.mEnemy[i].mHP, Battle.mEnemy[i].mMMP, Battle.mEnemy[i].mMP);
         }
     }

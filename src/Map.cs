@@ -129,9 +129,9 @@ internal class Map
 				}
 				for (int i = 0; i < sp_idx; i++)
 				{
-					bool dx;
+					bool footstepPlayed;
 					Console.WriteLine("来たよ!!! "+Chara.Charas[0].dx[0]+" "+Chara.Charas[0].dy[0]+" "+i);
-					bool _dx = false;
+					bool walkStarted = false;
 					for (int idx2 = 0; idx2 < Chara.Charas.Length; idx2++)
 					{
 						int a = 0;
@@ -163,10 +163,10 @@ internal class Map
 							}
 							else
 							{
-								if (!_dx)
+								if (!walkStarted)
 								{
 									charas.Walk[j] = true;// true
-									_dx = true;
+									walkStarted = true;
 								}
 							}
 						}
@@ -175,7 +175,7 @@ internal class Map
 
 					Chara.Charas[0].Walk[0] = true;// true
 
-					dx = true;
+					footstepPlayed = true;
 					if (Chara.Charas[0].dx[0] != 0 || Chara.Charas[0].dy[0] != 0)
 					{
 						for (int idx2 = 0; idx2 < Chara.Charas.Length; idx2++)
@@ -210,10 +210,10 @@ internal class Map
 										charas.CharaDirection_X[j] += (charas.CharaWalk_Idx[j] & 2) * -1 + 1;
 										if (charas.CharaDirection_X[j] == 0 || charas.CharaDirection_X[j] == 2)
 										{
-											if (!dx)
+											if (!footstepPlayed)
 											{
 												Program.FootstepMP.PlayMP();
-												dx = true;
+												footstepPlayed = true;
 											}
 											//右足上
 											charas.CharaWalk_Idx[j] += (charas.CharaWalk_Idx[j] & 2) * -4 + 2;
@@ -371,8 +371,8 @@ internal class Map
 				{
 					if (MapIdx != 0)
 					{
-						int sum_ = r.Next(0, 160) + 1;
-						if (sum_ == 1)
+						int dice = r.Next(0, 160) + 1;
+						if (dice == 1)
 						{
 							Program.MapMP[MapIdx].StopMP();
 							Program.MeetEnemyMP.PlayMP();
@@ -477,7 +477,7 @@ internal class MapEvent
 
 
 	// 番外編
-	public static void Bat_CharaBack(int idx,int idx2, bool _bool)
+	public static void Bat_CharaBack(int idx,int idx2, bool stop)
 	{
 		if (Map.Scroll)
 		{
@@ -510,7 +510,7 @@ internal class MapEvent
 			Chara.Charas[idx].mPX[idx2] -= (Chara.Charas[idx].dx[idx2]) * CharaSpeed;
 			Chara.Charas[idx].mPY[idx2] -= (Chara.Charas[idx].dy[idx2]) * CharaSpeed;
 		}
-		if(_bool)
+		if(stop)
 		{
 			Chara.Charas[idx].dx[idx2] = Chara.Charas[idx].dy[idx2] = 0;
 		}

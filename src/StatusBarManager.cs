@@ -110,15 +110,15 @@ internal class StatusBar : IDraw
 		string word = "/";
 		string MHP = Chara.Charas[CharaNumber].mMHP.ToString();
 		string level = "Lv:" + lv;
-		SizeF sizeLv = g.MeasureString(stringName, f10);
+		SizeF sizeName = g.MeasureString(stringName, f10);
 		SizeF sizeHP = g.MeasureString(HP, f10);
 		SizeF sizeWord = g.MeasureString(word, f10);
 		SizeF sizeMHP = g.MeasureString(MHP, f10);
 		SizeF sizeLevel = g.MeasureString(level, f10);
 		//キャラ名前
 		g.DrawString(name, f10, sbWhite
-		, x + 20 + (26 - sizeLv.Width / 2)
-		, y + (20 - sizeLv.Height / 2));
+		, x + 20 + (26 - sizeName.Width / 2)
+		, y + (20 - sizeName.Height / 2));
 		//現在HP
 		g.DrawString(HP, f10, sbWhite
 		, x + 208 + 37 - (int)(sizeHP.Width)
