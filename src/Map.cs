@@ -554,8 +554,7 @@ internal class MapEvent
 		Program.BattleScene = true;
 		KeyAction.EnemyArrayNumber = 0;
 		// 敵の生成
-		int r_ = r.Next(0, 3)+1;
-		EnemyGenerate mEnemys = new EnemyGenerate(r_);
+		new EnemyGenerate(r.Next(0, 3)+1);
 		// キャラのステータスをBattle用に設定
 		Battle.mHPBar[0] = new HPBar(180, 150, Chara.Charas[0].mMHP, Chara.Charas[0].mHP, Chara.Charas[0].mMMP, Chara.Charas[0].mMP);
 		Battle.mBattleDraw.InsertRange(2, Battle.mEnemy);

@@ -119,7 +119,7 @@ class Program:Form
 		if(ResultScene){
 			mResult.Paint(g);
 		}
-		float scale=Math.Min((float)ClientSize.Width/(float)WIDTH,(float)ClientSize.Height/(float)HEIGHT);
+		float scale=Math.Min((float)ClientSize.Width/WIDTH,(float)ClientSize.Height/HEIGHT);
 		e.Graphics.DrawImage(mScreen,ClientSize.Width/2-WIDTH*scale/2,ClientSize.Height/2-HEIGHT*scale/2,WIDTH*scale,HEIGHT*scale);
 	}
 	protected override void OnSizeChanged(EventArgs e){

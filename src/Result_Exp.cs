@@ -33,7 +33,7 @@ class Result_Exp:IDraw{
 					g.DrawString("次のレベルまであと: ",f[3],sbWhite,50+70+300*k,290+150*j);
 					g.DrawString(left_LvExp.ToString(),f[2],sbWhite,50+70+300*k,300+150*j);
 					g.FillRectangle(sbBlack,50+70+300*k,320+150*j,130,10);
-					g.FillRectangle(sbBlue,50+70+300*k,320+150*j,(float)130/LvExpList.NeedExp[Chara.Charas[charaIdx].mLv]*(float)Chara.Charas[charaIdx].mExp,10);
+					g.FillRectangle(sbBlue,50+70+300*k,320+150*j,(float)130/LvExpList.NeedExp[Chara.Charas[charaIdx].mLv]*Chara.Charas[charaIdx].mExp,10);
 					charaIdx++;
 				}
 			}

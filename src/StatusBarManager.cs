@@ -23,8 +23,7 @@ internal class StatusBar : IDraw
 		//値を設定
 		HPBar_X = 238;
 		CharaNumber = _CharaNumber;
-		Bitmap image = new Bitmap("Flame.png");
-		Flame_BM = image;
+		Flame_BM = new Bitmap("Flame.png");
 
 		point = new Point[6];//プロット位置
 		point[0] = new Point(94, 23 + 50 * CharaNumber);//計算は一度だけ(HPバー)
@@ -105,12 +104,11 @@ internal class StatusBar : IDraw
 									// HPバー描く場所
 		g.FillPolygon(sbHP, point, FillMode.Alternate);//バー
 													   //文字
-		string stringName = name;
 		string HP = Chara.Charas[CharaNumber].mHP.ToString();
 		string word = "/";
 		string MHP = Chara.Charas[CharaNumber].mMHP.ToString();
 		string level = "Lv:" + lv;
-		SizeF sizeName = g.MeasureString(stringName, f10);
+		SizeF sizeName = g.MeasureString(name, f10);
 		SizeF sizeHP = g.MeasureString(HP, f10);
 		SizeF sizeWord = g.MeasureString(word, f10);
 		SizeF sizeMHP = g.MeasureString(MHP, f10);
