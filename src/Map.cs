@@ -240,7 +240,7 @@ internal class Map
 											MapImage.Map_xF = 0;
 										}
 										MapEvent.Bat_CharaBack(idx2, j, false);
-										// forとキャラ,スクロールとブロックですべて変更されるので、一回止めて処理をする(れるためコルーチンット)
+										// forとキャラ,スクロールとブロックですべて変更されるので、一回止めて処理をする
 										MapEvent.charasPoint_Update(ref CharasPoint,idx2,j);
 										Scroll = true;
 									}
@@ -263,7 +263,7 @@ internal class Map
 											MapImage.Map_yF = 0;
 										}
 										MapEvent.Bat_CharaBack(idx2, j, false);
-										// forとキャラ,スクロールとブロックですべて変更されるので、一回止めて処理をする(れるためコルーチンット)
+										// forとキャラ,スクロールとブロックですべて変更されるので、一回止めて処理をする
 										MapEvent.charasPoint_Update(ref CharasPoint, idx2, j);
 										Scroll = true;
 									}
